@@ -187,6 +187,7 @@ public class enemy_attacking_1 : MonoBehaviour {
 		// Velocity is zeroed as well so the agent halts at once instead of coasting.
 		agent.velocity = Vector3.zero;
 		agent.Stop();
+		golden_bullet_start = true;
 	}
 
 	public void start_movement(){

@@ -75,6 +75,7 @@ public class golden_effect_controller : MonoBehaviour {
 			final_gb.SendMessage ("damage_is",10000f);
 		}
 		Time.timeScale=1f;
+		is_golden_bullet=false;
 		gameObject.SendMessage("play_hit_sound");
 		// Detaching the camera keeps it alive through Destroy if it is a child of this object.
 		stop_cam_nullparent();

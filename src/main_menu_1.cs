@@ -37,11 +37,13 @@ public class main_menu_1 : MonoBehaviour {
 		} else {
 			isMusicMute = false;
 		}
-		if (PlayerPrefs.GetString ("Sound") == "yes") {
+		if (PlayerPrefs.GetString ("Audio") == "yes") {
 			isSoundMute = true;
 		} else {
 			isSoundMute = false;
 		}
+		GameManager1.isMusicMute = isMusicMute;
+		GameManager1.isSoundMute = isSoundMute;
 		// Write the default first so the read below returns 1 on first run instead of 0.
 		if (!PlayerPrefs.HasKey("levels_unlocked")) {
 			PlayerPrefs.SetInt ("levels_unlocked", 1);

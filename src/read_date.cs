@@ -1,0 +1,3 @@
+public class read_date {
+	public static bool dev_release;
+}
