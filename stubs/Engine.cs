@@ -178,7 +178,7 @@ namespace UnityEngine {
 			live<NavMeshAgent>().ForEach(agent => agent.move());
 			live<Animation>().ForEach(animation => animation.tick());
 			var due = timers.Where(t => t.due <= Time.time).ToList();
-			timers.RemoveAll(due.Contains);
+			timers.RemoveAll(t => t.due <= Time.time);
 			foreach(var timer in due.Where(t => t.owner == null || objects.Contains(t.owner))){
 				timer.act();
 			}
