@@ -22,7 +22,7 @@ public class bullet_manager : Singleton<bullet_manager> {
 
 		if(GameObject.FindGameObjectWithTag (enemy_tag)!=null){
 			if(GameObject.FindGameObjectsWithTag(enemy_tag).Length==1){
-				return false;
+				return true;
 			}
 			else 
 				return false;

@@ -21,7 +21,7 @@ public class battle_tests {
 
 	[Fact]
 	public void bullet_manager_holds_the_shot_settings(){
-		scenes.battle();
+		GameObject[] enemies = scenes.battle();
 		scenes.run(0.02f);
 		bullet_manager manager = bullet_manager.Instance;
 		Assert.Same(UnityEngine.Object.FindObjectOfType(typeof(bullet_manager)), manager);
@@ -32,6 +32,10 @@ public class battle_tests {
 		Assert.False(manager.should_golden_bullet());
 		manager.set_enemy_tag("enemy_soldier");
 		Assert.False(manager.should_golden_bullet());
+		UnityEngine.Object.Destroy(enemies[1]);
+		UnityEngine.Object.Destroy(enemies[2]);
+		scenes.run(0.02f);
+		Assert.True(manager.should_golden_bullet());
 	}
 
 	[Fact]
