@@ -53,7 +53,6 @@ public class enemy_attacking_1 : MonoBehaviour {
 			if(counter>=5){
 				counter = 0;
 				float dist = Vector3.Distance(transform.position, target_transform.position);
-				float rem = agent.remainingDistance;
 				if(dist<= 0.2f){
 					agent.ResetPath();
 					is_running = false;

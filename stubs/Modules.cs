@@ -195,8 +195,6 @@ namespace UnityEngine.AI {
 		private bool has_path;
 		private bool is_stopped;
 
-		public float remainingDistance => has_path ? Vector3.Distance(transform.position, destination) : 0f;
-
 		public void SetDestination(Vector3 target){
 			destination = target;
 			has_path = true;
