@@ -379,7 +379,7 @@ public class enemy_controller : MonoBehaviour {
 	}
 
 	public void fire_the_bullet(){
-		GameObject bullet_ins = (GameObject)Instantiate(bullet_prefab, bullet_fire_pos.position, Quaternion.identity);
+		GameObject bullet_ins = Instantiate(bullet_prefab, bullet_fire_pos.position, Quaternion.identity);
 		enemy_bullet_mover mv_script = bullet_ins.GetComponent<enemy_bullet_mover>();
 		mv_script.target = player_pos;
 		bullet_count++;
