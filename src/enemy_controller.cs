@@ -183,7 +183,7 @@ public class enemy_controller : MonoBehaviour {
 		GameObject[] soldiers = GameObject.FindGameObjectsWithTag("enemy_soldier");
 		if(soldiers.Length>0){
 			foreach(GameObject soldier in soldiers){
-				if(soldier!=null && soldier != base.gameObject){
+				if(soldier!=null && soldier != gameObject){
 					soldier.SendMessage("start_running_state");
 				}
 			}
@@ -201,7 +201,7 @@ public class enemy_controller : MonoBehaviour {
 			disable_colliders();
 			is_soldier_dead = true;
 			GameManager.soldier_killed++;
-			Destroy(base.gameObject, 4);
+			Destroy(gameObject, 4);
 			Camera.main.SendMessage("play_zombie_die", SendMessageOptions.DontRequireReceiver);
 		}
 	}
@@ -228,7 +228,7 @@ public class enemy_controller : MonoBehaviour {
 					GameObject[] soldiers = GameObject.FindGameObjectsWithTag("enemy_soldier");
 					if(soldiers.Length>0){
 						foreach(GameObject soldier in soldiers){
-							if(soldier!=null && soldier != base.gameObject){
+							if(soldier!=null && soldier != gameObject){
 								soldier.SendMessage("explode", transform.position);
 							}
 						}
@@ -248,7 +248,7 @@ public class enemy_controller : MonoBehaviour {
 				disable_colliders();
 				is_soldier_dead = true;
 				GameManager.soldier_killed++;
-				Destroy(base.gameObject, 4);
+				Destroy(gameObject, 4);
 
 				other.gameObject.SendMessage("Active");
 
@@ -278,7 +278,7 @@ public class enemy_controller : MonoBehaviour {
 				disable_colliders();
 				is_soldier_dead = true;
 				GameManager.soldier_killed++;
-				Destroy(base.gameObject, 4);
+				Destroy(gameObject, 4);
 				Camera.main.SendMessage("play_zombie_die", SendMessageOptions.DontRequireReceiver);
 			}
 		}
@@ -301,7 +301,7 @@ public class enemy_controller : MonoBehaviour {
 					disable_colliders();
 					GameManager.soldier_killed++;
 					is_soldier_dead = true;
-					Destroy(base.gameObject, 4);
+					Destroy(gameObject, 4);
 					Camera.main.SendMessage("play_zombie_die", SendMessageOptions.DontRequireReceiver);
 				}
 			}
@@ -323,7 +323,7 @@ public class enemy_controller : MonoBehaviour {
 				if(air_strike_explosion != null){
 					Instantiate(air_strike_explosion, transform.position, Quaternion.identity);
 				}
-				Destroy(base.gameObject, 4);
+				Destroy(gameObject, 4);
 				Camera.main.SendMessage("play_zombie_die", SendMessageOptions.DontRequireReceiver);
 			}
 		}
@@ -374,7 +374,7 @@ public class enemy_controller : MonoBehaviour {
 
 	public void disable_colliders(){
 		// Only the BoxCollider found by GetComponent on this object is disabled.
-		BoxCollider bd = base.gameObject.GetComponent<BoxCollider>();
+		BoxCollider bd = gameObject.GetComponent<BoxCollider>();
 		bd.enabled = false;
 	}
 
