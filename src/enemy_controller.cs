@@ -332,8 +332,8 @@ public class enemy_controller : MonoBehaviour {
 
 	public void set_start_animations(){
 		if(type_of_enemy == enemy_type.zombie){
-			agent.speed = UnityEngine.Random.Range(3.0f,6.0f);
-			current_anim_id = UnityEngine.Random.Range(0,2);
+			agent.speed = Random.Range(3.0f,6.0f);
+			current_anim_id = Random.Range(0,2);
 			current_anim_id = 3;
 			anim[animations[0]].speed = 1.3f;
 			anim[animations[3]].speed = 1.3f;
@@ -341,7 +341,7 @@ public class enemy_controller : MonoBehaviour {
 			current_animation = animations[current_anim_id];
 		}
 		else if(type_of_enemy == enemy_type.soldier){
-			agent.speed = UnityEngine.Random.Range(7.0f,10.0f);
+			agent.speed = Random.Range(7.0f,10.0f);
 			current_anim_id = 0;
 			anim.CrossFade(animations[current_anim_id], 0.01f);
 			current_animation = animations[current_anim_id];
@@ -350,7 +350,7 @@ public class enemy_controller : MonoBehaviour {
 
 	public void set_attack_animations(){
 		if(type_of_enemy == enemy_type.zombie){
-			current_anim_id = UnityEngine.Random.Range(6,8);
+			current_anim_id = Random.Range(6,8);
 			current_animation = animations[current_anim_id];
 		}
 		else if(type_of_enemy == enemy_type.soldier){
@@ -361,7 +361,7 @@ public class enemy_controller : MonoBehaviour {
 
 	public void set_die_animation(){
 		if(type_of_enemy == enemy_type.zombie){
-			current_anim_id = UnityEngine.Random.Range(8,10);
+			current_anim_id = Random.Range(8,10);
 			anim.CrossFade(animations[current_anim_id], 0.1f);
 			current_animation = animations[current_anim_id];
 		}
@@ -407,7 +407,7 @@ public class enemy_controller : MonoBehaviour {
 		if(health_value > 0){
 			// A missing or out-of-range spawn id is replaced by a random valid index.
 			if(my_pos_id == -1 || my_pos_id >= dest_script.dest_pos.Length){
-				my_pos_id = UnityEngine.Random.Range(0, dest_script.dest_pos.Length);
+				my_pos_id = Random.Range(0, dest_script.dest_pos.Length);
 			}
 			if(type_of_enemy == enemy_type.soldier){
 				target_point = dest_script.dest_pos[my_pos_id].position;
@@ -427,13 +427,13 @@ public class enemy_controller : MonoBehaviour {
 	public void next_walk_destiny(){
 		current_anim_id = 0;
 		current_animation = animations[current_anim_id];
-		int dest_id = UnityEngine.Random.Range(0, dest_script.dest_pos.Length);
+		int dest_id = Random.Range(0, dest_script.dest_pos.Length);
 		target_point = dest_script.dest_pos[dest_id].position;
 		agent.SetDestination(target_point);
 		// Stop distance is 4-8 units. The agent speed and the walk clip speed share one factor so
 		// steps match movement.
-		walk_stop_distance = UnityEngine.Random.Range(4.0f, 8.0f);
-		float walk_speed = UnityEngine.Random.Range(0.8f, 1.2f);
+		walk_stop_distance = Random.Range(4.0f, 8.0f);
+		float walk_speed = Random.Range(0.8f, 1.2f);
 		agent.speed = walk_speed;
 		anim[animations[0]].speed = walk_speed;
 	}
